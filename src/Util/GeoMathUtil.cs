@@ -16,7 +16,7 @@ namespace Velociped_GPSTool.Util {
 		public static readonly double M_PER_RADIAN = CIRCUMFERENCE_EQUATOR/(2*Math.PI);
 		
 		/// <summary>The precision</summary>
-    	public static readonly double EPSILON = 1e-20;
+    	public static readonly double EPSILON = 1e-15;
     	/// <summary>
     	/// Tolerance used by the two-argument approximatelyEqual.
     	/// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using BitFactory.Logging;
 
 namespace Velociped_GPSTool.Util {
@@ -17,7 +18,7 @@ namespace Velociped_GPSTool.Util {
     			if (_logger == null) {
     				_logger = new CompositeLogger();
     				// Writes log.txt into the user's personal folder as well as to the console.
-    				_logger.AddLogger("File", new FileLogger(Environment.GetFolderPath(Environment.SpecialFolder.Personal)+ "\\log.txt"));
+    				_logger.AddLogger("File", new FileLogger(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "log.txt")));
     				_logger.AddLogger("Console", TextWriterLogger.NewConsoleLogger());
     			}
     			return _logger; 
