@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Velociped_GPSTool.NMEA {
 	
@@ -167,10 +168,7 @@ namespace Velociped_GPSTool.NMEA {
             // fill out the speed
             if (words[7] != "") {
             	string speedString = words[7];
-            	// The text is converted with the current culture, which here is expected to use
-            	// ',' as the decimal separator.
-            	speedString = speedString.Replace('.', ',');
-            	double speed = (Convert.ToDouble(speedString));
+            	double speed = (Convert.ToDouble(speedString, CultureInfo.InvariantCulture));
                 // Knots to km/h, for example 10 knots gives 18.52.
                 SpeedNotifier(speed * 1.852);
             }
@@ -187,7 +185,7 @@ namespace Velociped_GPSTool.NMEA {
 
             // fill out the bearings
             if (words[8] != "") {
-            	if (BearingNotifier != null) BearingNotifier(Convert.ToDouble(words[8]));
+            	if (BearingNotifier != null) BearingNotifier(Convert.ToDouble(words[8], CultureInfo.InvariantCulture));
             }
 		}
 		
@@ -220,13 +218,13 @@ namespace Velociped_GPSTool.NMEA {
             if (words[15] != "") {
             	// PDOP, HDOP and VDOP events are raised without null checks and throw when nothing
             	// is subscribed.
-            	PDOPNotifier(Convert.ToDouble(words[15]));
+            	PDOPNotifier(Convert.ToDouble(words[15], CultureInfo.InvariantCulture));
             }
             if (words[16] != "") {
-            	HDOPNotifier(Convert.ToDouble(words[16]));
+            	HDOPNotifier(Convert.ToDouble(words[16], CultureInfo.InvariantCulture));
             }
             if (words[17] != "") {
-            	VDOPNotifier(Convert.ToDouble(words[17]));
+            	VDOPNotifier(Convert.ToDouble(words[17], CultureInfo.InvariantCulture));
             }
 		}
 		
@@ -261,22 +259,19 @@ namespace Velociped_GPSTool.NMEA {
             
             // fill out the horizontal dilution of precision
             if (words[8] != "") {
-            	if (HDOPNotifier != null) HDOPNotifier(Convert.ToDouble(words[8]));
+            	if (HDOPNotifier != null) HDOPNotifier(Convert.ToDouble(words[8], CultureInfo.InvariantCulture));
             }
             
             // fill out the geoid height
             if (words[9] != "") {
             	if (GeoidHeightNotifier != null) {
-            		// Field 9 is converted with ',' as the decimal separator, unlike HDOP and
-            		// field 11 just above and below.
-            		string heightString = words[9].Replace('.',',');
-            		GeoidHeightNotifier(Convert.ToDouble(heightString));
+            		GeoidHeightNotifier(Convert.ToDouble(words[9], CultureInfo.InvariantCulture));
             	}
             }
             
             // fill out the WGS 84 height
             if (words[11] != "") {
-            	if (WGS84Notififer != null) WGS84Notififer(Convert.ToDouble(words[11]));
+            	if (WGS84Notififer != null) WGS84Notififer(Convert.ToDouble(words[11], CultureInfo.InvariantCulture));
             }
 		}
 		
@@ -313,8 +308,8 @@ namespace Velociped_GPSTool.NMEA {
 			// Two-digit years are placed in 2000 to 2099, for example "230415" gives 23 April
 			// 2015.
 			int year = 2000 + Convert.ToInt32(date.Substring(4,2));
-			// The time is built with an unspecified kind, so ToLocalTime treats it as local time
-			// and returns it unchanged.
+			// The time is built with an unspecified kind, so ToLocalTime treats it as UTC, which
+			// NMEA times are, and turns it into local time.
 			DateTime dateTime = new System.DateTime(year,month,day,hh,mm,ss,sss);
 			DateTimeNotifier(dateTime.ToLocalTime());
 		}
