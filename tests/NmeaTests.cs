@@ -77,7 +77,7 @@ namespace Velociped_GPSTool.Tests {
 				"$GPGGA,123519,4807.038,N,01131.000,E,6,08,0.9,545.4,M,46.9,M,,*40",
 				"$GPGGA,123519,4807.038,N,01131.000,E,0,08,0.9,545.4,M,46.9,M,,*46");
 			Assert.Equal(new MeasurementQuality[] { MeasurementQuality.GPS, MeasurementQuality.DGPS, MeasurementQuality.RATED, MeasurementQuality.INVALID }, qualities);
-			Assert.Equal(new string[] { "48°07.038N 011°31.000E", "satellites 8", "hdop 0.9", "height 545.4", "wgs84 46.9" }, values.GetRange(0, 5));
+			Assert.Equal(new string[] { "48°07.038N 011°31.000E", "satellites 8", "hdop 0.9", "height 545.4", "wgs84 592.3" }, values.GetRange(0, 5));
 		}
 		
 		[Fact]

@@ -269,23 +269,22 @@ namespace Velociped_GPSTool.NMEA {
             	}
             }
             
-            // fill out the WGS 84 height
-            if (words[11] != "") {
-            	if (WGS84Notififer != null) WGS84Notififer(Convert.ToDouble(words[11], CultureInfo.InvariantCulture));
+            // fill out the WGS 84 height: the height above the geoid plus the geoid separation
+            if (words[9] != "" && words[11] != "") {
+            	if (WGS84Notififer != null) WGS84Notififer(Convert.ToDouble(words[9], CultureInfo.InvariantCulture) + Convert.ToDouble(words[11], CultureInfo.InvariantCulture));
             }
 		}
 		
 		/// <summary>Parses the time hhmmss.sss from the $GPRMC </summary>
 		/// <param name="word">The string with the time hhmmss.sss</param>
 		private void timeReceived(string word) {
-			// Expects hhmmss.sss; digits after the point are read as milliseconds, so "sss" must
-			// be exactly three digits.
+			// Expects hhmmss.sss; the first three digits after the point are the milliseconds.
 			int hh = Convert.ToInt32(word.Substring(0,2));
 			int mm = Convert.ToInt32(word.Substring(2,2));
 			int ss = Convert.ToInt32(word.Substring(4,2));
 			int sss = 0;
 			if (word.Length > 7) {
-				sss = Convert.ToInt32(word.Substring(7));
+				sss = Convert.ToInt32(word.Substring(7).PadRight(3, '0').Substring(0, 3));
 			}
 			// Takes today's date, because this form of the time carries no date.
 			DateTime dateTime = new System.DateTime(DateTime.Today.Year,DateTime.Today.Month,DateTime.Today.Day,hh,mm,ss,sss);
@@ -300,7 +299,7 @@ namespace Velociped_GPSTool.NMEA {
 			int ss = Convert.ToInt32(word.Substring(4,2));
 			int sss = 0;
 			if (word.Length > 7) {
-				sss = Convert.ToInt32(word.Substring(7));
+				sss = Convert.ToInt32(word.Substring(7).PadRight(3, '0').Substring(0, 3));
 			}
 			
 			int day = Convert.ToInt32(date.Substring(0,2));

@@ -15,15 +15,14 @@ namespace Velociped_GPSTool.NMEA {
 		/// <param name="filePath"></param>
 		public void Process(string filePath) {
 			
-			// open the file containing the data that you want to read
-			TextReader reader = new StreamReader(filePath);
+			// open the file containing the data that you want to read; it is closed even when a
+			// subscriber throws
+			using TextReader reader = new StreamReader(filePath);
 
     		// a loop that reads the file's data one line at a time
    			string line = reader.ReadLine();
     		while (line != null) {
-        		// Throws if nothing is subscribed; an exception here skips the Close below and
-        		// leaves the file open.
-        		_gpsInfoReceived(line);
+        		if (_gpsInfoReceived != null) _gpsInfoReceived(line);
         		line = reader.ReadLine();
     		}
     		reader.Close();	
