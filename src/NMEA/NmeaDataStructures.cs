@@ -1,7 +1,7 @@
 namespace Velociped_GPSTool.NMEA {
 	/// <summary> Event fired when GPS info about the new location is available. </summary>
-	/// <param name="wayPoint">The new location.</param>
-	public delegate void GPSDataReceived(PointMeasurement wayPoint);
+	/// <param name="pointMeasurement">The new location.</param>
+	public delegate void GPSDataReceived(PointMeasurement pointMeasurement);
 
 	/// <summary> Struct containing the information about a geographical location. </summary>
 	

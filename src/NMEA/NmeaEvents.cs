@@ -55,8 +55,8 @@ namespace Velociped_GPSTool.NMEA {
 	public delegate void GPGSAReceived(string gpgsaString);
 	
 	/// <summary>Delegate of the <code>GPGGAReceived</code> event</summary>
-	/// <param name="gpgsaString"></param>
-	public delegate void GPGGAReceived(string gpgsaString);
+	/// <param name="gpggaString"></param>
+	public delegate void GPGGAReceived(string gpggaString);
 	
 	/// <summary>Quality of a GPS measurement</summary>
 	public enum MeasurementQuality {
@@ -67,8 +67,8 @@ namespace Velociped_GPSTool.NMEA {
 	}
 	
 	/// <summary>Delegate of the <code>MeasurementQualityReceived</code> event</summary>
-	/// <param name="me"></param>
-	public delegate void MeasurementQualityReceived(MeasurementQuality me);
+	/// <param name="quality"></param>
+	public delegate void MeasurementQualityReceived(MeasurementQuality quality);
 	
 	/// <summary>Delegate of the <code>FixedSatelliteReceived</code> event</summary>
 	/// <param name="numberOfSatellites"></param>

@@ -25,7 +25,7 @@ namespace Velociped_GPSTool.NMEA {
 		private bool _gpgsaEnabled = false;
 		private bool _gpggaEnabled = false;
 		
-		private bool _genereateGPSData = false;
+		private bool _generateGPSData = false;
 		
 		public event SatelliteReceived SatelliteNotifier;
 		public event BearingReceived BearingNotifier;
@@ -91,10 +91,10 @@ namespace Velociped_GPSTool.NMEA {
 		
 		public bool GenerateGPSData {
 			get {
-				return _genereateGPSData; 
+				return _generateGPSData; 
 			} set {
 				lock (this) {
-					_genereateGPSData = value;
+					_generateGPSData = value;
 				}
 			}
 		}
@@ -316,22 +316,22 @@ namespace Velociped_GPSTool.NMEA {
 		/// <summary>
 		/// Builds readable degree strings, for example "4807.038","N" gives "48°07.038N".
 		/// </summary>
-		private void locationReceived(string word1, string word2, string word3, string word4) {
+		private void locationReceived(string latitude, string northSouth, string longitude, string eastWest) {
 			
 			// lat
 			System.Text.StringBuilder lat = new System.Text.StringBuilder();
-			lat.Append(word1.Substring(0,2));
+			lat.Append(latitude.Substring(0,2));
 			lat.Append("°");
-			lat.Append(word1.Substring(2));
-			lat.Append(word2);
+			lat.Append(latitude.Substring(2));
+			lat.Append(northSouth);
 			
 			// lon
 			System.Text.StringBuilder lon = new System.Text.StringBuilder();
 			// Longitude uses three degree digits, latitude two, as the NMEA fields do.
-			lon.Append(word3.Substring(0, 3));
+			lon.Append(longitude.Substring(0, 3));
 			lon.Append("°");
-			lon.Append(word3.Substring(3));
-			lon.Append(word4);
+			lon.Append(longitude.Substring(3));
+			lon.Append(eastWest);
 			
 			PositionNotifier(lat.ToString(), lon.ToString() );
 		}
