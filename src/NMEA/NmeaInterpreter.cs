@@ -167,8 +167,7 @@ namespace Velociped_GPSTool.NMEA {
             }
             // fill out the speed
             if (words[7] != "") {
-            	string speedString = words[7];
-            	double speed = (Convert.ToDouble(speedString, CultureInfo.InvariantCulture));
+            	double speed = Convert.ToDouble(words[7], CultureInfo.InvariantCulture);
                 // Knots to km/h, for example 10 knots gives 18.52.
                 SpeedNotifier(speed * 1.852);
             }
@@ -199,7 +198,7 @@ namespace Velociped_GPSTool.NMEA {
             	int pos = i * 4;
             	// The last sentence of a group may hold fewer satellites, so blocks running past
             	// the array end are skipped.
-            	if(words.Length - 1 >= i * 4 + 3) {
+            	if(words.Length - 1 >= pos + 3) {
             		if (words[pos] != "" && words[pos+1] != "" && words[pos+2] != "" && words[pos+3] != "") {
             			int pseudorandomCode = Convert.ToInt32(words[pos]);
             			int elevation = Convert.ToInt32(words[pos+1]);
@@ -287,7 +286,7 @@ namespace Velociped_GPSTool.NMEA {
 				sss = Convert.ToInt32(word.Substring(7).PadRight(3, '0').Substring(0, 3));
 			}
 			// Takes today's date, because this form of the time carries no date.
-			DateTime dateTime = new System.DateTime(DateTime.Today.Year,DateTime.Today.Month,DateTime.Today.Day,hh,mm,ss,sss);
+			DateTime dateTime = new DateTime(DateTime.Today.Year,DateTime.Today.Month,DateTime.Today.Day,hh,mm,ss,sss);
 			DateTimeNotifier(dateTime.ToLocalTime());
 		}
 		
@@ -309,7 +308,7 @@ namespace Velociped_GPSTool.NMEA {
 			int year = 2000 + Convert.ToInt32(date.Substring(4,2));
 			// The time is built with an unspecified kind, so ToLocalTime treats it as UTC, which
 			// NMEA times are, and turns it into local time.
-			DateTime dateTime = new System.DateTime(year,month,day,hh,mm,ss,sss);
+			DateTime dateTime = new DateTime(year,month,day,hh,mm,ss,sss);
 			DateTimeNotifier(dateTime.ToLocalTime());
 		}
 		

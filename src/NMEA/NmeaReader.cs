@@ -25,7 +25,6 @@ namespace Velociped_GPSTool.NMEA {
         		if (_gpsInfoReceived != null) _gpsInfoReceived(line);
         		line = reader.ReadLine();
     		}
-    		reader.Close();	
 		}
 	}
 }
